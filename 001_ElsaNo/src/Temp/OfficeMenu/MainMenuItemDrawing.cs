@@ -1,0 +1,68 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace ElsaNo.Temp.OfficeMenu
+{
+	public class MainMenuItemDrawing
+	{
+		public static void DrawMenuItem(DrawItemEventArgs e, MenuItem mi)
+		{	
+			
+			Rectangle r;
+			if (((int)e.State & (int)DrawItemState.HotLight)==(int)DrawItemState.HotLight) 
+			{
+				// When hovering over the menu...	
+				DrawHoverRect(e, mi);				
+			}
+			else 
+				if (((int)e.State & (int)DrawItemState.Selected)==(int)DrawItemState.Selected) 
+				{
+					// When a menu item is dropped-down...
+					DrawSelectionRect(e, mi);
+				}
+				else
+				{
+					//Draw rectangle around each menu segment
+					r = new Rectangle(e.Bounds.X, 
+						e.Bounds.Y, 
+						e.Bounds.Width, 
+						e.Bounds.Height-1);
+			
+					e.Graphics.FillRectangle(new SolidBrush(Globals.MainColor), r);
+					e.Graphics.DrawRectangle(new Pen(Globals.MainColor), r);
+				}
+					
+			StringFormat sf = new StringFormat();
+			sf.LineAlignment = StringAlignment.Center;
+			sf.Alignment = StringAlignment.Center;
+					
+			e.Graphics.DrawString(mi.Text, Globals.menuFont, new SolidBrush(Globals.TextColor), e.Bounds, sf);
+				
+		}
+		private static void DrawHoverRect(DrawItemEventArgs e, MenuItem mi)
+		{
+			//Draw the selection rectangle
+			Rectangle r = new Rectangle(e.Bounds.X, 
+				e.Bounds.Y+1, 
+				e.Bounds.Width, 
+				e.Bounds.Height-2);
+
+			Brush b = new LinearGradientBrush(r,Color.White,Globals.CheckBoxColor,90,false);
+			e.Graphics.FillRectangle(b, r);
+			e.Graphics.DrawRectangle(new Pen(Color.Black), r);					
+		}
+		private static void DrawSelectionRect(DrawItemEventArgs e, MenuItem mi)
+		{
+			//Draw the selection rectangle
+			Rectangle r = new Rectangle(e.Bounds.X, 
+				e.Bounds.Y+1, 
+				e.Bounds.Width, 
+				e.Bounds.Height-2);
+
+			Brush b = new LinearGradientBrush(r,Globals.MenuBgColor,Globals.MenuDarkColor2,90,false);
+			e.Graphics.FillRectangle(b, r);
+			e.Graphics.DrawRectangle(new Pen(Color.Black), r);			
+		}
+	}
+}

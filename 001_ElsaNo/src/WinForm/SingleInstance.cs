@@ -1,0 +1,44 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace ElsaNo.WinForm
+{
+	/// <summary>
+	/// 프로그램이 실행 중 인지 검사
+	/// </summary>
+	public class SingleInstance
+	{
+		[DllImport("user32.dll")] private static extern IntPtr FindWindow(string lpClassName, string lpWindowName); 
+		[DllImport("user32.dll")] private static extern bool SetForegroundWindow(IntPtr hWnd); 
+		[DllImport("user32.dll")] private static extern bool ShowWindowAsync(IntPtr hWnd, int nCmdShow); 
+		[DllImport("user32.dll")] private static extern bool IsIconic(IntPtr hWnd); 
+
+		private const int SW_RESTORE = 9; 
+		private string WinTitle; 
+
+		public unsafe SingleInstance(string _WinTitle) 
+		{ 
+			hWnd = (IntPtr)0; 
+			WinTitle = _WinTitle; 
+		} 
+
+		private IntPtr hWnd; 
+		public unsafe bool IsSingleInstance 
+		{ 
+			get 
+			{ 
+				hWnd = FindWindow(null, WinTitle); 
+				return ((IntPtr)0 == hWnd) ? true : false; 
+			} 
+		} 
+
+		public unsafe void RaiseOtherProcess() 
+		{ 
+			if ((IntPtr)0 == hWnd) return; 
+			if (IsIconic( hWnd )) 
+				ShowWindowAsync( hWnd, SW_RESTORE );  // Restore it. 
+
+			SetForegroundWindow(hWnd); // Show to user. 
+		} 
+	}
+}

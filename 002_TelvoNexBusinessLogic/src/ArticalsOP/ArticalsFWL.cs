@@ -1,0 +1,45 @@
+using System.Data;
+using System.Data.SqlClient;
+using TelvoNex.DataAccess;
+
+namespace TelvoNex.BusinessLogic.ArticalsOP
+{
+    internal abstract class ArticalsFramwork
+    {
+        public virtual DataTable SelectTable()
+        {
+            DataAccess.Articals am = new DataAccess.Articals();
+            return am.Select();
+        }
+
+        public virtual DataRow SelectRow(int m_ID)
+        {
+            DataAccess.Articals am = new DataAccess.Articals();
+            return am.Select(m_ID);
+        }
+    }
+
+    internal class ArticalsTable : ArticalsFramwork
+    { 
+        //just inherance member methods
+    }
+
+    internal class ArticalsEx1 : ArticalsFramwork
+    {
+        public ArticalsEx1()
+            : base() { }
+
+        public override DataTable SelectTable()
+        {
+            DataAccess.Articals am = new DataAccess.Articals();
+            return am.SelectEx();
+        }
+
+        public override DataRow SelectRow(int m_ID)
+        {
+            DataAccess.Articals am = new DataAccess.Articals();
+            return am.SelectEx(m_ID);
+        }
+    }
+
+}

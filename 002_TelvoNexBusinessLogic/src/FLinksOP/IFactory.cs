@@ -1,0 +1,7 @@
+namespace TelvoNex.BusinessLogic.FLinksOP
+{
+    internal interface IFactory
+    {
+        FLinks Create();
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelvoNex.BusinessLogic.FLinksOP
+{
+    internal class StdFactory
+    {
+        public FLinks Create()
+        {
+            return new FLinksTable();
+        }
+    }
+}
