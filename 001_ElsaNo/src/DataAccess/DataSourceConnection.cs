@@ -47,7 +47,7 @@ namespace ElsaNo.DataAccess
 		public bool IsConnectible()
 		{
 			// Subclasses return null when their fields have no form for the chosen connection
-			// type, for example Oracle settings with Odbc. That case reports false without opening
+			// type, for example Oracle settings with SqlClient. That case reports false without opening
 			// anything.
 			if(ConnectionString == null)
 				return false;

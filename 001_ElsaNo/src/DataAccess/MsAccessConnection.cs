@@ -9,7 +9,7 @@ namespace ElsaNo.DataAccess
 	/// ä¸Access æ°æ®åºè¿è¡è¿æ¥çç±»
 	/// Summary description for MsAccessConnection.
 	/// </summary>
-	public sealed class MsAccessConnection : DataSourceConnection
+	public sealed partial class MsAccessConnection : DataSourceConnection
 	{
 		// Fields
 		private string m_Filename;

@@ -1,6 +1,6 @@
 /*
  * Describes an Oracle connection by the data source held in AgentName, a user and a password. It
- * builds the matching string for the OleDb or OracleClient type unless a custom string is set.
+ * builds the matching string for the Odbc, OleDb or OracleClient type unless a custom string is set.
  */
 namespace ElsaNo.DataAccess
 {
@@ -78,6 +78,8 @@ namespace ElsaNo.DataAccess
 
 				switch(this.ConnectionType)
 				{
+					case ConnectionType.Odbc:
+						return string.Format("Driver=Microsoft ODBC for Oracle;Server={0};Uid={1};Pwd={2};",AgentName,Username,Password);
 					case ConnectionType.OleDb:
 						// Arguments are passed as password, user, agent, so {0} is Password, {1}
 						// Username and {2} AgentName; both templates use this order.
@@ -90,7 +92,7 @@ namespace ElsaNo.DataAccess
 							Password, Username, AgentName);
 				}
 
-				// Odbc, SqlClient and other types give null, which IsConnectible reports as not
+				// SqlClient and other types give null, which IsConnectible reports as not
 				// connectible.
 				return null;
 			}
