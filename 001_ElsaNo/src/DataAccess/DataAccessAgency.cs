@@ -198,7 +198,7 @@ namespace ElsaNo.DataAccess
                         (cmd as System.Data.OleDb.OleDbCommand).Parameters.AddWithValue("parameter" + i, paras[i]);
                         break;
                     case ConnectionType.OracleClient:
-                        (cmd as System.Data.OracleClient.OracleCommand).Parameters.AddWithValue("parameter" + i, paras[i]);
+                        (cmd as System.Data.OracleClient.OracleCommand).Parameters.Add("parameter" + i, paras[i]);
                         if (paras[i] is string)
                             (cmd as System.Data.OracleClient.OracleCommand).Parameters[i].OracleType = System.Data.OracleClient.OracleType.LongVarChar;
                         break;
@@ -642,7 +642,7 @@ namespace ElsaNo.DataAccess
 				case DataSourceType.OracleOracle:
 					DateTime t=Convert.ToDateTime(ConvertDate);
 					if(t.Year<1990) t=t.AddYears(2000);//因为字符串形式的表达式不能正确表达2000年之前的日期
-                    DateForm = "to_date('" + t.ToString() + "','yyyy-mm-dd HH24:mi:ss')";
+                    DateForm = "to_date('" + t.ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd HH24:mi:ss')";
 					break;
             }
             return DateForm;
