@@ -38,7 +38,7 @@ namespace TelvoNex.BusinessLogic
             return announceManager.Select().
                 Select(
                     string.Format("{0}={1}", ColDefine.ColAnnounce.State, 1),
-                    ColDefine.ColAnnounce.AddDate.ToString() + " Desc");
+                    ColDefine.ColAnnounce.EditDate.ToString() + " Desc");
         }
 
 

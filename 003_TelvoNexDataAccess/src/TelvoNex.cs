@@ -14,16 +14,14 @@ namespace TelvoNex.DataAccess
             if (string.IsNullOrEmpty(ConfigurationManager.AppSettings[m_AccessDBKey]))
             {
                 m_DAAgency = new DataAccessAgency(
-                    new DataSourceConnection(
-                        new MsSqlServerConnection(ConnectionType.Specify, "Server",
+                        new MsSqlServerConnection(ConnectionType.SqlClient, "Server",
                         "DB", "User", "Pwd",
-                        ConfigurationManager.ConnectionStrings[1].ConnectionString)));
+                        ConfigurationManager.ConnectionStrings[1].ConnectionString));
             }
             else
             {
                 m_DAAgency = new DataAccessAgency(
-                    new DataSourceConnection(
-                            new MsAccessConnection(ConnectionType.Defined, HttpRuntime.AppDomainAppPath + @"Data\TelvoNex.mdb")));
+                            new MsAccessConnection(ConnectionType.Odbc, HttpRuntime.AppDomainAppPath + @"Data\TelvoNex.mdb"));
             }
         }
         protected IDataAccessAgency m_DAAgency;

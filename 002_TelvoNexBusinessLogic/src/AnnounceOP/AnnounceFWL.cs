@@ -14,7 +14,7 @@ namespace TelvoNex.BusinessLogic.AnnounceOP
             DataAccess.Announce announceManager = new DataAccess.Announce();
             return announceManager.SelectFromWhere(
                 string.Format(" {0} = {1}", ColDefine.ColAnnounce.State, 1)
-                , ColDefine.ColAnnounce.AddDate.ToString() + " Desc");
+                , ColDefine.ColAnnounce.EditDate.ToString() + " Desc");
         }
 
         public override DataRow SelectRow(int m_ID)
