@@ -45,7 +45,7 @@ public sealed class Session
                     case SqlBatch: Send(RunBatch(Encoding.Unicode.GetString(body, HeadersLength(body), body.Length - HeadersLength(body)))); break;
                     case TransactionManager: Send(RunTransactionRequest(body)); break;
                     case Attention: Send(Done(DoneAttention, 0, 0)); break;
-                    default: Send(Error(50000, "Unsupported request type " + type + ".").Concat(Done(DoneError, 0, 0)).ToArray()); break;
+                    default: Send(Failure(50000, "Unsupported request type " + type + ".")); break;
                 }
             }
         }
@@ -76,7 +76,6 @@ public sealed class Session
         byte[] header = new byte[8];
         type = 0;
         status = 0;
-        byte first = 0;
         bool firstPacket = true;
         do
         {
@@ -85,9 +84,8 @@ public sealed class Session
             byte[] data = new byte[length - 8];
             if (!ReadExactly(data, data.Length)) { body = null; return false; }
             message.Write(data);
-            if (firstPacket) { type = header[0]; first = header[1]; firstPacket = false; }
+            if (firstPacket) { type = header[0]; status = header[1]; firstPacket = false; }
         } while ((header[1] & 0x01) == 0);
-        status = first;
         body = message.ToArray();
         return true;
     }
@@ -206,8 +204,7 @@ public sealed class Session
         }
         catch (Exception e) when (e is SqliteException || e is InvalidOperationException || e is NotSupportedException)
         {
-            w.Bytes(Error(3902, e.Message));
-            w.Bytes(Done(DoneError, 0, 0));
+            w.Bytes(Failure(3902, e.Message));
         }
         return w.ToArray();
     }
@@ -223,7 +220,6 @@ public sealed class Session
     #region Batches
     private byte[] RunBatch(string batch)
     {
-        var w = new Tokens();
         List<string> statements;
         try
         {
@@ -231,11 +227,10 @@ public sealed class Session
         }
         catch (FormatException e)
         {
-            w.Bytes(Error(105, e.Message));
-            w.Bytes(Done(DoneError, 0, 0));
-            return w.ToArray();
+            return Failure(105, e.Message);
         }
         if (statements.Count == 0) return Done(0, 0, 0);
+        var w = new Tokens();
         for (int i = 0; i < statements.Count; i++)
         {
             ushort more = i + 1 < statements.Count ? DoneMore : (ushort)0;
@@ -246,8 +241,7 @@ public sealed class Session
             catch (Exception e) when (e is SqliteException || e is FormatException || e is NotSupportedException)
             {
                 // The batch stops at the first failing statement, whose error the client raises.
-                w.Bytes(Error(50000, e.Message + " (statement: " + statements[i] + ")"));
-                w.Bytes(Done(DoneError, 0, 0));
+                w.Bytes(Failure(50000, e.Message + " (statement: " + statements[i] + ")"));
                 break;
             }
         }
@@ -314,7 +308,8 @@ public sealed class Session
         return w.ToArray();
     }
 
-    private static byte[] Error(int number, string message)
+    /// <summary>An ERROR token, which the client raises as SqlException, and the DONE that ends the reply with its error bit.</summary>
+    private static byte[] Failure(int number, string message)
     {
         byte[] text = Encoding.Unicode.GetBytes(message.Length > 4000 ? message.Substring(0, 4000) : message);
         byte[] server = Encoding.Unicode.GetBytes("standin");
@@ -329,6 +324,7 @@ public sealed class Session
         w.Bytes(server);
         w.Byte(0);
         w.Int32(1);
+        w.Bytes(Done(DoneError, 0, 0));
         return w.ToArray();
     }
 
