@@ -92,7 +92,8 @@ namespace Tests
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
             var cfg = new MyConfig(path);
-            Assert.Equal("", cfg.GetCfg("Theme", "blue"));
+            Assert.Equal("blue", cfg.GetCfg("Theme", "blue"));
+            Assert.Equal("", cfg.GetCfg("Theme"));
 
             cfg.SaveCfg("Theme", "red");
             cfg.SaveCfg("ShowTips", true);

@@ -95,9 +95,8 @@ namespace ElsaNo.WinForm
 			}
 			catch
 			{
-				// Any failure, such as a missing or unreadable file, returns an empty string
-				// rather than defaultValue.
-				return "";
+				// Any failure, such as a missing or unreadable file, returns defaultValue.
+				return defaultValue;
 			}
 		}
 		/// <summary>
