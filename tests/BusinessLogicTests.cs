@@ -127,6 +127,7 @@ namespace Tests
             int id = SaveUser("admin", "secret");
 
             Assert.True(Users.CheckPassword("admin", "secret", out string error, out UserAuthority auth));
+            Assert.True(Users.CheckPassword("ADMIN", "secret", out error, out auth));
             Assert.Equal("", error);
             Assert.Equal(new[] { id.ToString(), "Name of admin", "admin" }, new[] { auth.UserID, auth.UserName, auth.UserAlias });
 

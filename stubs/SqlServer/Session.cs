@@ -238,7 +238,7 @@ public sealed class Session
             {
                 w.Bytes(RunStatement(statements[i], more));
             }
-            catch (Exception e) when (e is SqliteException || e is FormatException || e is NotSupportedException)
+            catch (Exception e) when (e is SqliteException || e is FormatException || e is NotSupportedException || e is InvalidOperationException)
             {
                 // The batch stops at the first failing statement, whose error the client raises.
                 w.Bytes(Failure(50000, e.Message + " (statement: " + statements[i] + ")"));

@@ -1,6 +1,7 @@
 // Part of the SQL Server stand-in: splits a T-SQL batch into statements and rewrites the T-SQL
 // forms that this project's code writes into SQLite's: SELECT TOP n, + joining strings, identity
-// columns, (max) lengths, 0x binary literals and month/day/year datetime literals.
+// columns, (max) lengths, 0x binary literals and month/day/year datetime literals. Character
+// columns that it creates compare without regard to case, as SQL Server's default collation does.
 using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -98,6 +99,8 @@ public static class TSql
     private static readonly Regex Top = new(@"^(\s*select\s+(?:distinct\s+)?)top\s+\(?(\d+)\)?\s", RegexOptions.IgnoreCase);
     private static readonly Regex Identity = new(@"\bint\s+identity\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+not\s+null)?\s+primary\s+key", RegexOptions.IgnoreCase);
     private static readonly Regex MaxLength = new(@"\(\s*max\s*\)", RegexOptions.IgnoreCase);
+    private static readonly Regex CreateTable = new(@"^\s*create\s+table\b", RegexOptions.IgnoreCase);
+    private static readonly Regex CharacterType = new(@"\b(n?varchar|n?char|n?text)\b(\s*\(\s*\d+\s*\))?", RegexOptions.IgnoreCase);
     private static readonly Regex Binary = new(@"\b0x([0-9A-Fa-f]*)\b");
     private static readonly Regex MonthDayYear = new(@"^(\d{1,2})/(\d{1,2})/(\d{4}) (\d{1,2}):(\d{2}):(\d{2})(?: ?([AaPp][Mm]))?$");
 
@@ -127,6 +130,7 @@ public static class TSql
             }
             text = Identity.Replace(text, "INTEGER PRIMARY KEY AUTOINCREMENT");
             text = MaxLength.Replace(text, "");
+            if (CreateTable.IsMatch(pieces[0].Text)) text = CharacterType.Replace(text, "$0 COLLATE NOCASE");
             text = Binary.Replace(text, m => "X'" + m.Groups[1].Value + "'");
             text = JoinStrings(text, p > 0 && pieces[p - 1].Literal, p + 1 < pieces.Count && pieces[p + 1].Literal);
             sql.Append(text);
