@@ -109,6 +109,7 @@ public static class TSql
     {
         List<Piece> pieces = Pieces(statement);
         string limit = null;
+        bool creatingTable = CreateTable.IsMatch(pieces[0].Text);
         var sql = new StringBuilder();
         for (int p = 0; p < pieces.Count; p++)
         {
@@ -130,7 +131,7 @@ public static class TSql
             }
             text = Identity.Replace(text, "INTEGER PRIMARY KEY AUTOINCREMENT");
             text = MaxLength.Replace(text, "");
-            if (CreateTable.IsMatch(pieces[0].Text)) text = CharacterType.Replace(text, "$0 COLLATE NOCASE");
+            if (creatingTable) text = CharacterType.Replace(text, "$0 COLLATE NOCASE");
             text = Binary.Replace(text, m => "X'" + m.Groups[1].Value + "'");
             text = JoinStrings(text, p > 0 && pieces[p - 1].Literal, p + 1 < pieces.Count && pieces[p + 1].Literal);
             sql.Append(text);
