@@ -90,6 +90,7 @@ namespace Tests
             Assert.Equal(4, art.SelectEx().Rows.Count);
             int first = (int)new Articals { Title = "Title 1" }.Select().Rows[0]["ID"];
             Assert.Equal("Writer", art.SelectEx(first)["UserName"]);
+            Assert.Null(art.SelectEx(first + 100));
             Assert.Equal(3, art.SelectAdvance(0, l1, l2, null, null, null).Rows.Count);
             DataTable top = art.SelectAdvance(2, 0, 0, "Title", "body", "Articals.EditDate desc");
             Assert.Equal(new[] { "Title 3", "Title 2" }, new[] { top.Rows[0]["Title"], top.Rows[1]["Title"] });

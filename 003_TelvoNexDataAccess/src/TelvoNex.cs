@@ -187,7 +187,8 @@ namespace TelvoNex.DataAccess
         public DataRow SelectEx(int key)
         {
             string sqlSelect = string.Format("select {0} and articals.ID={1}",m_SqlSelectExtend, key);
-            return m_DAAgency.ExecuteTable(sqlSelect).Rows[0];
+            DataTable dt = m_DAAgency.ExecuteTable(sqlSelect);
+            return dt.Rows.Count == 0 ? null : dt.Rows[0];
         }
 
         /// <param name="counts">display count</param>
