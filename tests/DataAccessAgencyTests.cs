@@ -51,7 +51,10 @@ namespace Tests
             Exception e = Assert.Throws<Exception>(() => db.ExecuteNonQuery("update NoSuchTable set A = {0}", 1));
             Assert.IsType<SqlException>(e.InnerException);
             Assert.Equal("update NoSuchTable set A = 1", db.ErrorSqlMsg);
-            Assert.IsType<SqlException>(Assert.Throws<SqlException>(() => db.ExecuteTable("select * from NoSuchTable")));
+            e = Assert.Throws<Exception>(() => db.ExecuteTable("select * from NoSuchTable where A = {0}", 2));
+            Assert.IsType<SqlException>(e.InnerException);
+            Assert.Equal("select * from NoSuchTable where A = 2", db.ErrorSqlMsg);
+            Assert.IsType<SqlException>(Assert.Throws<Exception>(() => db.ExecuteSchema("select * from NoSuchTable")).InnerException);
         }
 
         [Fact]

@@ -94,7 +94,7 @@ namespace ElsaNo.DataAccess
                 {
                     string valueStr = "";
 
-                    sqlStr = "INSERT INTO {0} (";
+                    sqlStr = String.Format("INSERT INTO {0} (", tableName);
                     valueStr = "VALUES(";
 
                     //取得不修改字段
@@ -119,7 +119,7 @@ namespace ElsaNo.DataAccess
                             }
 
                             sqlStr += dr.Table.Columns[i].ColumnName + ",";
-                            //当字段值值是二进制支付，将使用@value的方式进行参数化
+                            //当字段值值是二进制支付，将使用@value（Oracle为:value）的方式进行参数化
                             //如果非参数化字符过长时将导致执行失败
                             if (dr.Table.Columns[i].DataType.FullName.ToUpper() != "SYSTEM.BYTE[]" && inParaField)
                             {
@@ -127,7 +127,7 @@ namespace ElsaNo.DataAccess
                             }
                             else
                             {
-                                valueStr += ":" + dr.Table.Columns[i].ColumnName + ",";
+                                valueStr += (m_DBType == DataSourceType.OracleOracle ? ":" : "@") + dr.Table.Columns[i].ColumnName + ",";
                             }
                         }
                     }
@@ -138,18 +138,28 @@ namespace ElsaNo.DataAccess
                     valueStr += ") ";
                     sqlStr = sqlStr + valueStr;
                 }
-                else
+                else if (opType == OperateType.DELETE)
+                {
+                    //如果是删除
+                    sqlStr = String.Format("DELETE FROM {0}", tableName);
+                    if (sql + "" != "")
+                    {
+                        sqlStr += " WHERE " + sql;
+                    }
+                }
+                else if (opType == OperateType.UPDATE)
                 {
                     //如果是修改
-                    sqlStr = "UPDATE {0} SET ";
+                    sqlStr = String.Format("UPDATE {0} SET ", tableName);
 
                     for (int i = 0; i < dr.Table.Columns.Count; i++)
                     {
                         if (!dr.IsNull(i))
                         {
                             sqlStr += dr.Table.Columns[i].ColumnName + "="
-                                + StringValue(dr[i].ToString(),
-                                dr.Table.Columns[i].DataType) + ",";
+                                + (dr.Table.Columns[i].DataType == typeof(byte[])
+                                ? (m_DBType == DataSourceType.OracleOracle ? ":" : "@") + dr.Table.Columns[i].ColumnName
+                                : StringValue(dr[i].ToString(), dr.Table.Columns[i].DataType)) + ",";
                         }
                         else
                         {
@@ -167,8 +177,12 @@ namespace ElsaNo.DataAccess
                     }
 
                 }
+                else
+                {
+                    return false;
+                }
 
-                sql = String.Format(sqlStr, tableName);
+                sql = sqlStr;
 
                 return true;
             }
@@ -198,6 +212,10 @@ namespace ElsaNo.DataAccess
                     return String.Format("'{0}'", Value.Replace("'", "`"));
                 case "SYSTEM.BYTE[]":
                     return ""; //byte数组不做处理
+                case "SYSTEM.BOOLEAN":
+                    return Convert.ToBoolean(Value) ? "1" : "0";
+                case "SYSTEM.GUID":
+                    return String.Format("'{0}'", Value);
                 default:
                     return Value;
             }
@@ -221,8 +239,6 @@ namespace ElsaNo.DataAccess
                     break;
                 case DataSourceType.OracleOracle://对于Oracle数据库转换到该格式再配合使用Oracle函数
                     DateTime myDateTime = Convert.ToDateTime(ConvertDate);
-                    if (myDateTime.Year < 1990)
-                        myDateTime = myDateTime.AddYears(2000);
                     date = "to_date('" + myDateTime.ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd HH24:mi:ss')";
                     break;
             }

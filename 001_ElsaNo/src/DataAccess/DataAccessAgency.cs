@@ -256,7 +256,6 @@ namespace ElsaNo.DataAccess
                 }
                 catch (Exception ex)
                 {
-                    if (ex != null) throw;
                     m_ErrorSqlMsg = cmd.CommandText;
                     throw new Exception("数据查询失败！", ex);
                 }
@@ -302,7 +301,6 @@ namespace ElsaNo.DataAccess
                 }
                 catch (Exception ex)
                 {
-                    if (ex != null) throw;
                     throw new Exception("数据查询失败！数据查询语句为：" + cmd.CommandText, ex);
                 }
                 finally
@@ -560,7 +558,7 @@ namespace ElsaNo.DataAccess
 								if (dr.Table.Columns[i].DataType.FullName.ToUpper() != "SYSTEM.BYTE[]")
                                 { V+=this.StringValue(dr[i].ToString(), dr.Table.Columns[i].DataType) + ","; }
 								else
-									V += ":" + dr.Table.Columns[i].ColumnName + ",";
+									V += (m_DataSourceType == DataSourceType.OracleOracle ? ":" : "@") + dr.Table.Columns[i].ColumnName + ",";
 							}
 						}
 					}
@@ -570,7 +568,15 @@ namespace ElsaNo.DataAccess
 					V += ") ";
 					sbr=sbr.Append(V);
 				}
-				else	//如果是修改，那么Where语句必须有
+				else if(opType==OperateType.DELETE)
+				{
+					sbr = sbr.AppendFormat("DELETE FROM {0}", tableName);
+					if(!string.IsNullOrEmpty(whereSql))
+					{
+						sbr=sbr.Append(" WHERE "+whereSql);
+					}
+				}
+				else if(opType==OperateType.UPDATE)	//如果是修改，那么Where语句必须有
 				{
 					sbr = sbr.AppendFormat("UPDATE {0} SET ", tableName);
 					for (int i = 0; i < dr.Table.Columns.Count; i++)
@@ -587,7 +593,9 @@ namespace ElsaNo.DataAccess
 
 							if (flag)
 							{
-								if (!dr.IsNull(i))
+								if (!dr.IsNull(i) && dr.Table.Columns[i].DataType == typeof(byte[]))
+									 sbr = sbr.Append(dr.Table.Columns[i].ColumnName + "=" + (m_DataSourceType == DataSourceType.OracleOracle ? ":" : "@") + dr.Table.Columns[i].ColumnName + ",");
+								else if (!dr.IsNull(i))
 									 sbr = sbr.Append(dr.Table.Columns[i].ColumnName + "=" + this.StringValue(dr[i].ToString(), dr.Table.Columns[i].DataType) + ",");
 								else
 									 sbr = sbr.Append(dr.Table.Columns[i].ColumnName + "=NULL,");
@@ -599,6 +607,10 @@ namespace ElsaNo.DataAccess
 					{
 						sbr=sbr.Append(" WHERE "+whereSql);
 					}
+				}
+				else
+				{
+					throw new Exception("不支持的操作类型！");
 				}
 				return sbr.ToString();
 			}
@@ -622,7 +634,9 @@ namespace ElsaNo.DataAccess
 				case "SYSTEM.DATETIME": return this.DateConvert(Value);
 				case "SYSTEM.STRING": return "'" + Value.Replace("'","`") +"'";
 
-				case "SYSTEM.BYTE[]": return "";//数组由 INSERT中单独处理
+				case "SYSTEM.BYTE[]": return "";//数组由 INSERT和UPDATE中单独处理
+				case "SYSTEM.BOOLEAN": return Convert.ToBoolean(Value) ? "1" : "0";
+				case "SYSTEM.GUID": return "'" + Value + "'";
 			    default: return Value;
 			}			
 		}
@@ -641,7 +655,6 @@ namespace ElsaNo.DataAccess
 					break;
 				case DataSourceType.OracleOracle:
 					DateTime t=Convert.ToDateTime(ConvertDate);
-					if(t.Year<1990) t=t.AddYears(2000);//因为字符串形式的表达式不能正确表达2000年之前的日期
                     DateForm = "to_date('" + t.ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd HH24:mi:ss')";
 					break;
             }
