@@ -72,6 +72,23 @@ namespace Tests
             Assert.Contains("3) ****", log);
             Assert.Contains("InnerException:ArgumentException", log);
             Assert.Contains("Message: innermost", log);
+
+            // A web application's domain, outside any request: Mono's HttpRuntime takes its path from .appPath.
+            AppDomain web = AppDomain.CreateDomain("web", null, new AppDomainSetup {
+                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Path.Combine(Path.GetTempPath(), "web.config") });
+            web.SetData(".appPath", Path.GetTempPath());
+            try
+            {
+                web.DoCallBack(PublishOutsideARequest);
+                Assert.Contains("Message: background failure", File.ReadAllText(Path.Combine((string)web.GetData("log"), Path.GetFileName(file))));
+            }
+            finally { AppDomain.Unload(web); }
+        }
+
+        static void PublishOutsideARequest()
+        {
+            ExceptionMgt.Publish(new ApplicationException("background failure"));
+            AppDomain.CurrentDomain.SetData("log", System.Web.HttpRuntime.AppDomainAppPath + "ErrorLog");
         }
 
         [Fact]

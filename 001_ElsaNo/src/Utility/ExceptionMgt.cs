@@ -46,12 +46,17 @@ namespace ElsaNo.Utility
             System.IO.FileStream fs = new System.IO.FileStream(FileName, System.IO.FileMode.Append,
                 System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite, 1024, true);
             System.IO.StreamWriter sw = new System.IO.StreamWriter(fs);
-            //开始写入日志信息
-            string strError = WriteErrorBlock(ex).ToString();
-            sw.Write(strError);
-
-            //关闭写入流
-            sw.Close();
+            try
+            {
+                //开始写入日志信息
+                string strError = WriteErrorBlock(ex).ToString();
+                sw.Write(strError);
+            }
+            finally
+            {
+                //关闭写入流
+                sw.Close();
+            }
             #endregion
         }
 
@@ -74,7 +79,7 @@ namespace ElsaNo.Utility
                 System.Threading.Thread.CurrentPrincipal.Identity.Name));
             sb.AppendLine(string.Format("ExceptionManager.WindowsIdentity: {0}",
                 System.Security.Principal.WindowsIdentity.GetCurrent().Name));
-            if (IsWeb())
+            if (IsWeb() && System.Web.HttpContext.Current != null)
                 sb.AppendLine(string.Format("ExceptionManager.ErrorPage: {0}",
                     System.Web.HttpContext.Current.Request.Url.AbsoluteUri));
             sb.AppendLine();
