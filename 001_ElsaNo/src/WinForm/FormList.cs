@@ -62,10 +62,10 @@ namespace ElsaNo.WinForm
 			{
 				fs=(ElsaNo.WinForm.Forms)obj;
 				// A stored pair matches when both forms have the same runtime types and texts and
-				// the children share the same Tag; == on the object-typed Tag compares references.
+				// the children have equal Tags.
 				if(fs.ParentForm.GetType()==form.ParentForm.GetType()
 					&&fs.ChileForm.GetType()==form.ChileForm.GetType()
-					&&fs.ChileForm.Tag==form.ChileForm.Tag
+					&&Equals(fs.ChileForm.Tag,form.ChileForm.Tag)
 					&&fs.ChileForm.Text==form.ChileForm.Text
 					&&fs.ParentForm.Text==form.ParentForm.Text)
 				{
@@ -112,12 +112,13 @@ namespace ElsaNo.WinForm
 			foreach (object obj in FormArray)
 			{
 				fs=(ElsaNo.WinForm.Forms)obj;
-				// Compares without the Tag, removes only the first match, and never closes or
+				// Compares as GetForm does, removes only the first match, and never closes or
 				// disposes the form itself.
 				if(form.ParentForm!=null && form.ChileForm!=null)
 				{
 					if (fs.ParentForm.GetType()==form.ParentForm.GetType()
 						&&fs.ChileForm.GetType()==form.ChileForm.GetType()
+						&&Equals(fs.ChileForm.Tag,form.ChileForm.Tag)
 						&&fs.ChileForm.Text==form.ChileForm.Text
 						&&fs.ParentForm.Text==form.ParentForm.Text)
 					{

@@ -120,6 +120,8 @@ namespace ElsaNo.WinForm
 		/// <param name="strCfg">"ä¼éµKEY"çå¼</param>
 		public void SaveCfg(string key,string strCfg)
 		{
+			// A null key is saved as the empty ID that GetCfg searches for.
+			if(key==null) key="";
 			try
 			{
 				bool flag=false;

@@ -29,15 +29,17 @@ namespace ElsaNo.Temp.OfficeMenu
 						e.Bounds.Width, 
 						e.Bounds.Height-1);
 			
-					e.Graphics.FillRectangle(new SolidBrush(Globals.MainColor), r);
-					e.Graphics.DrawRectangle(new Pen(Globals.MainColor), r);
+					using (SolidBrush b = new SolidBrush(Globals.MainColor)) e.Graphics.FillRectangle(b, r);
+					using (Pen p = new Pen(Globals.MainColor)) e.Graphics.DrawRectangle(p, r);
 				}
 					
 			StringFormat sf = new StringFormat();
 			sf.LineAlignment = StringAlignment.Center;
 			sf.Alignment = StringAlignment.Center;
 					
-			e.Graphics.DrawString(mi.Text, Globals.menuFont, new SolidBrush(Globals.TextColor), e.Bounds, sf);
+			using (SolidBrush textBrush = new SolidBrush(Globals.TextColor))
+				e.Graphics.DrawString(mi.Text, Globals.menuFont, textBrush, e.Bounds, sf);
+			sf.Dispose();
 				
 		}
 		private static void DrawHoverRect(DrawItemEventArgs e, MenuItem mi)
@@ -48,9 +50,9 @@ namespace ElsaNo.Temp.OfficeMenu
 				e.Bounds.Width, 
 				e.Bounds.Height-2);
 
-			Brush b = new LinearGradientBrush(r,Color.White,Globals.CheckBoxColor,90,false);
-			e.Graphics.FillRectangle(b, r);
-			e.Graphics.DrawRectangle(new Pen(Color.Black), r);					
+			using (Brush b = new LinearGradientBrush(r,Color.White,Globals.CheckBoxColor,90,false))
+				e.Graphics.FillRectangle(b, r);
+			e.Graphics.DrawRectangle(Pens.Black, r);					
 		}
 		private static void DrawSelectionRect(DrawItemEventArgs e, MenuItem mi)
 		{
@@ -60,9 +62,9 @@ namespace ElsaNo.Temp.OfficeMenu
 				e.Bounds.Width, 
 				e.Bounds.Height-2);
 
-			Brush b = new LinearGradientBrush(r,Globals.MenuBgColor,Globals.MenuDarkColor2,90,false);
-			e.Graphics.FillRectangle(b, r);
-			e.Graphics.DrawRectangle(new Pen(Color.Black), r);			
+			using (Brush b = new LinearGradientBrush(r,Globals.MenuBgColor,Globals.MenuDarkColor2,90,false))
+				e.Graphics.FillRectangle(b, r);
+			e.Graphics.DrawRectangle(Pens.Black, r);			
 		}
 	}
 }
