@@ -228,7 +228,6 @@ namespace ElsaNo.DataAccess
 		{
             lock (this)
             {
-            {
                 IDbCommand cmd = SpawnCommand(cmdText, args);
                 if (cmd == null) throw new Exception("生成数据库连接失败。");
                 if (m_Trans != null) cmd.Transaction = m_Trans;
@@ -265,7 +264,6 @@ namespace ElsaNo.DataAccess
                 }
                 return dt;
             }
-            }
 		}
 
 		/// <summary>
@@ -277,7 +275,6 @@ namespace ElsaNo.DataAccess
 		public DataTable ExecuteSchema(string cmdText, params object[] args)
 		{
             lock (this)
-            {
             {
                 IDbCommand cmd = SpawnCommand(cmdText, args);
                 if (cmd == null) throw new Exception("生成数据库连接失败！");
@@ -308,7 +305,6 @@ namespace ElsaNo.DataAccess
                     if (m_AutoCloseDB) Close();
                 }
             }
-            }
 		}
 
 		/// <summary>
@@ -320,7 +316,6 @@ namespace ElsaNo.DataAccess
 		public DataRow ExecuteRow(string cmdText, params object[] args)
 		{
             lock (this)
-            {
             {
                 DataTable dt = ExecuteTable(cmdText, args);
                 try
@@ -336,7 +331,6 @@ namespace ElsaNo.DataAccess
                     if (m_AutoCloseDB) Close();
                 }
             }
-            }
 		}
 
 		/// <summary>
@@ -348,7 +342,6 @@ namespace ElsaNo.DataAccess
 		public object ExecuteScalar(string cmdText, params object[] args)
 		{
             lock (this)
-            {
             {
                 IDbCommand cmd = SpawnCommand(cmdText, args);
                 if (cmd == null) throw new Exception("生成数据库连接失败！");
@@ -367,7 +360,6 @@ namespace ElsaNo.DataAccess
                     if (m_AutoCloseDB) Close();
                 }
             }
-            }
 		}
 
 		/// <summary>
@@ -379,7 +371,6 @@ namespace ElsaNo.DataAccess
 		public int ExecuteInterger(string cmdText, params object[] args)
 		{
             lock (this)
-            {
             {
                 object result = ExecuteScalar(cmdText, args);
                 try
@@ -395,7 +386,6 @@ namespace ElsaNo.DataAccess
                     if (m_AutoCloseDB) Close();
                 }
             }
-            }
 		}
 
 		/// <summary>
@@ -407,7 +397,6 @@ namespace ElsaNo.DataAccess
 		public int ExecuteNonQuery(string cmdText, params object[] args)
 		{
             lock (this)
-            {
             {
                 IDbCommand cmd = SpawnCommand(cmdText, args);
                 if (cmd == null) throw new Exception("生成数据库连接失败！");
@@ -427,7 +416,6 @@ namespace ElsaNo.DataAccess
                     if (m_AutoCloseDB) Close();
                 }
             }
-            }
 		}
 
 		/// <summary>
@@ -435,13 +423,7 @@ namespace ElsaNo.DataAccess
 		/// </summary>
 		public void Close()
 		{
-			try
-			{
-				if (m_Connection != null) m_Connection.Close();
-			}
-			finally
-			{
-			}
+			if (m_Connection != null) m_Connection.Close();
         }
         #endregion
         #region 事务
