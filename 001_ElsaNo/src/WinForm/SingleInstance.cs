@@ -16,25 +16,25 @@ namespace ElsaNo.WinForm
 		private const int SW_RESTORE = 9; 
 		private string WinTitle; 
 
-		public unsafe SingleInstance(string _WinTitle) 
+		public SingleInstance(string _WinTitle) 
 		{ 
-			hWnd = (IntPtr)0; 
+			hWnd = IntPtr.Zero; 
 			WinTitle = _WinTitle; 
 		} 
 
 		private IntPtr hWnd; 
-		public unsafe bool IsSingleInstance 
+		public bool IsSingleInstance 
 		{ 
 			get 
 			{ 
 				hWnd = FindWindow(null, WinTitle); 
-				return ((IntPtr)0 == hWnd) ? true : false; 
+				return IntPtr.Zero == hWnd; 
 			} 
 		} 
 
-		public unsafe void RaiseOtherProcess() 
+		public void RaiseOtherProcess() 
 		{ 
-			if ((IntPtr)0 == hWnd) return; 
+			if (IntPtr.Zero == hWnd) return; 
 			if (IsIconic( hWnd )) 
 				ShowWindowAsync( hWnd, SW_RESTORE );  // Restore it. 
 
