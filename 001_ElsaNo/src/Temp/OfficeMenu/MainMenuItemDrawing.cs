@@ -10,13 +10,13 @@ namespace ElsaNo.Temp.OfficeMenu
 		{	
 			
 			Rectangle r;
-			if (((int)e.State & (int)DrawItemState.HotLight)==(int)DrawItemState.HotLight) 
+			if ((e.State & DrawItemState.HotLight)==DrawItemState.HotLight) 
 			{
 				// When hovering over the menu...	
 				DrawHoverRect(e, mi);				
 			}
 			else 
-				if (((int)e.State & (int)DrawItemState.Selected)==(int)DrawItemState.Selected) 
+				if ((e.State & DrawItemState.Selected)==DrawItemState.Selected) 
 				{
 					// When a menu item is dropped-down...
 					DrawSelectionRect(e, mi);
