@@ -65,7 +65,7 @@ namespace ElsaNo.Security
 			}
 
 			MemoryStream stream = new MemoryStream();
-			CryptoStream stream2 = new CryptoStream(stream,provider.CreateEncryptor(),CryptoStreamMode.Write);
+			CryptoStream cryptoStream = new CryptoStream(stream,provider.CreateEncryptor(),CryptoStreamMode.Write);
 
 			int readlen = 0;
 			int buflen = 100;
@@ -75,15 +75,15 @@ namespace ElsaNo.Security
 			{
 				buflen = Math.Min(buflen,iOrgLen - readlen);
 
-				stream2.Write(inputByteArray,readlen,buflen);
+				cryptoStream.Write(inputByteArray,readlen,buflen);
 				readlen += buflen;
 			}while(readlen < iOrgLen);
 
-			stream2.Close();
+			cryptoStream.Close();
 			StringBuilder builder = new StringBuilder();
-			foreach (byte num2 in stream.ToArray())
+			foreach (byte b in stream.ToArray())
 			{
-				builder.AppendFormat("{0:X2}", num2);
+				builder.AppendFormat("{0:X2}", b);
 			}
 			stream.Close();
 			return builder.ToString();
@@ -97,8 +97,7 @@ namespace ElsaNo.Security
 			byte[] buffer = new byte[pToDecrypt.Length / 2];
 			for (int i = 0; i < buffer.Length; i++)
 			{
-				int num2 = Convert.ToInt32(pToDecrypt.Substring(i * 2, 2), 0x10);
-				buffer[i] = (byte) num2;
+				buffer[i] = (byte) Convert.ToInt32(pToDecrypt.Substring(i * 2, 2), 16);
 			}
 
 			if (m_strIV == string.Empty || m_strKey == string.Empty) return string.Empty;
@@ -107,8 +106,8 @@ namespace ElsaNo.Security
 			provider.IV = Convert.FromBase64String(m_strIV);
 
 			MemoryStream stream = new MemoryStream(buffer);
-			CryptoStream stream2 = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Read);
-			StreamReader reader = new StreamReader(stream2);
+			CryptoStream cryptoStream = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Read);
+			StreamReader reader = new StreamReader(cryptoStream);
 			string str = reader.ReadToEnd();
 
 			reader.Close();
@@ -118,15 +117,15 @@ namespace ElsaNo.Security
 		private static DESCryptography CreateDESProvider(string seed) 
 		{
 			SHA1CryptoServiceProvider provider = new SHA1CryptoServiceProvider();
-			byte[] buffer = provider.ComputeHash(Encoding.Unicode.GetBytes(seed));
-			byte[] buffer2 = (byte[]) Array.CreateInstance(typeof(byte), 8);
-			byte[] buffer3 = (byte[]) Array.CreateInstance(typeof(byte), 8);
+			byte[] hash = provider.ComputeHash(Encoding.Unicode.GetBytes(seed));
+			byte[] key = new byte[8];
+			byte[] iv = new byte[8];
 			for (int i = 0; i < 8; i++)
 			{
-				buffer2[i] = buffer[i];
-				buffer3[i] = buffer[i + 8];
+				key[i] = hash[i];
+				iv[i] = hash[i + 8];
 			}
-			return new DESCryptography(buffer2, buffer3);
+			return new DESCryptography(key, iv);
 		}
 	}
 }
