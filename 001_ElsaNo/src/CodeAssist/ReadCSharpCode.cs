@@ -2,7 +2,7 @@
  * Scans an array of C# source lines once, at construction, to find the namespace, a class or enum
  * name and the summary lines above that type, then formats them into a dated header comment block.
  * The constructor stores the lines and runs AnalysCode, so the properties are filled before any
- * caller reads them. GetHeaderNote joins the summary lines through GetFuntionDesc and fills a
+ * caller reads them. GetHeaderNote joins the summary lines through GetFunctionDesc and fills a
  * fixed template with the namespace, type name, editor and today's date. When nothing matches, the
  * fields stay empty strings and an empty list.
  */
@@ -130,19 +130,19 @@ namespace ElsaNo.CodeAssist
         /// with "//" plus tag length minus two spaces. For the 16-character tag that is 2 + 14
         /// columns, aligning the text. With no summary lines, the tag is returned alone.
         /// </summary>
-        private string GetFuntionDesc(string functionTag)
+        private string GetFunctionDesc(string functionTag)
         {
-            string funciontDesc = functionTag;
+            string functionDesc = functionTag;
             if (m_FunctionDesc.Count > 0)
             {
-                funciontDesc += m_FunctionDesc[0];
+                functionDesc += m_FunctionDesc[0];
             }
             for (int i = 1; i < m_FunctionDesc.Count; i++)
             {
-                funciontDesc +=
+                functionDesc +=
                     "\n//" + "".PadLeft(functionTag.Length - 2, ' ') + m_FunctionDesc[i];
             }
-            return funciontDesc;
+            return functionDesc;
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace ElsaNo.CodeAssist
             if (string.IsNullOrEmpty(editor)) editor = "editor@mail.example";
 
             string funcTag = "// Function :   ";
-            funcTag = GetFuntionDesc(funcTag);
+            funcTag = GetFunctionDesc(funcTag);
 
             const string tag =
 @"
