@@ -12,16 +12,14 @@ namespace ElsaNo.Security
 		public static string Encode(string description, string data)
 		{
 			XmlDocument	hDocument = new XmlDocument();
-			string		sEncode;
 
 			hDocument.AppendChild(hDocument.CreateXmlDeclaration("1.0","utf-8","yes"));
 			hDocument.AppendChild(hDocument.CreateComment(description));
 			hDocument.AppendChild(hDocument.CreateElement("ExchangeData")).InnerText = Rc2Encode(data);
 
-			StringBuilder sbTMP = new StringBuilder(); ;
+			StringBuilder sbTMP = new StringBuilder();
 			hDocument.WriteTo(new XmlTextWriter(new StringWriter(sbTMP)));
-			sEncode = sbTMP.ToString();
-			return sEncode;
+			return sbTMP.ToString();
 		}
 		public static string Decode(string xml)
 		{

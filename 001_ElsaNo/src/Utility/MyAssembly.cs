@@ -13,7 +13,6 @@ namespace ElsaNo.Utility
 		public string GetEmbeddedResource(string resPath)
 		{
 			Assembly 		assembly	= GetType().Assembly;
-			AssemblyName 	asmName		= assembly.GetName();
 			Stream 			stream 		= assembly.GetManifestResourceStream(resPath);
 			StreamReader 	reader 		= new StreamReader(stream);
 			string 			szResult 	= reader.ReadToEnd();
