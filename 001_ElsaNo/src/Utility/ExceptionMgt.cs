@@ -102,7 +102,7 @@ namespace ElsaNo.Utility
                     InnerException = (Exception)pi.GetValue(ex, null);
                 }
                 else
-                    sb.AppendLine(string.Format("{0}: {1}", pi.Name, pi.GetValue(ex, null)).ToString());
+                    sb.AppendLine(string.Format("{0}: {1}", pi.Name, pi.GetValue(ex, null)));
             }
             sb.AppendLine();
 
@@ -129,7 +129,7 @@ namespace ElsaNo.Utility
                     InnerException = (Exception)pi.GetValue(ex, null);
                 }
                 else
-                    sb.AppendLine(string.Format("{0}: {1}", pi.Name, pi.GetValue(ex, null)).ToString());
+                    sb.AppendLine(string.Format("{0}: {1}", pi.Name, pi.GetValue(ex, null)));
             }
             sb.AppendLine();
 
