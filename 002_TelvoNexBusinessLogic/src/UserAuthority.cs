@@ -12,7 +12,7 @@ namespace TelvoNex.BusinessLogic
         private string m_UserAlias = string.Empty;
 
         public UserAuthority()
-        {;}
+        { }
 
         public UserAuthority(DataRow dr)
         {

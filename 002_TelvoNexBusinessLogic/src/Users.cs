@@ -23,7 +23,7 @@ namespace TelvoNex.BusinessLogic
             else
             {
                 string pStr = MyMD5.Encrypt(pwdStr);
-                if (pStr.ToString()
+                if (pStr
                     == dr[ColDefine.ColUsers.Password.ToString()].ToString())
                 {
                     userAuth = new UserAuthority(dr);

@@ -4,7 +4,7 @@ using TelvoNex.DataAccess;
 
 namespace TelvoNex.BusinessLogic.ArticalsOP
 {
-    internal abstract class ArticalsFramwork
+    internal abstract class ArticalsFramework
     {
         public virtual DataTable SelectTable()
         {
@@ -19,12 +19,12 @@ namespace TelvoNex.BusinessLogic.ArticalsOP
         }
     }
 
-    internal class ArticalsTable : ArticalsFramwork
+    internal class ArticalsTable : ArticalsFramework
     { 
         //just inherance member methods
     }
 
-    internal class ArticalsEx1 : ArticalsFramwork
+    internal class ArticalsEx1 : ArticalsFramework
     {
         public ArticalsEx1()
             : base() { }

@@ -2,9 +2,9 @@ namespace TelvoNex.BusinessLogic.ArticalsOP
 {
     internal class ArticalsFactory
     {
-        public static ArticalsFramwork Create(ArticalsOperationType aType)
+        public static ArticalsFramework Create(ArticalsOperationType aType)
         {
-            ArticalsFramwork af=null;
+            ArticalsFramework af=null;
 
             switch (aType)
             {
