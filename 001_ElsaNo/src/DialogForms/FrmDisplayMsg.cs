@@ -84,10 +84,10 @@ namespace ElsaNo.DialogForms
 			}
 			// Places msg after the header lines. With 2 titleMsg lines and 3 msg lines, appstr has
 			// 5 slots and msg[0] lands at index 2.
-			int i1=titleMsg.Length;
-			for(i=i1;i<appstr.Length;i++)
+			int titleCount=titleMsg.Length;
+			for(i=titleCount;i<appstr.Length;i++)
 			{
-				appstr[i]=msg[i-i1];
+				appstr[i]=msg[i-titleCount];
 			}
 			rtbMsg.Lines=appstr;
 		}

@@ -64,8 +64,7 @@ namespace ElsaNo.Temp
         /// <returns></returns>
         public static string GetSpace(int length)
         {
-            string str = "";
-            return str.PadLeft(length, ' ');
+            return "".PadLeft(length, ' ');
         }
 
         /// <summary>
@@ -79,7 +78,7 @@ namespace ElsaNo.Temp
             string str = "";
             for (int i = 0; i < old.Length; i++)
             {
-                char s = Convert.ToChar(old.Substring(i, 1));
+                char s = old[i];
                 if (s > 256)
                     str += "  ";
                 else
@@ -98,7 +97,7 @@ namespace ElsaNo.Temp
             int length = str.Length;
             for (int i = 0; i < str.Length; i++)
             {
-                char s = Convert.ToChar(str.Substring(i, 1));
+                char s = str[i];
                 if (s > 256)
                     length += 1;
             }
