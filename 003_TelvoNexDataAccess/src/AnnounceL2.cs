@@ -191,8 +191,8 @@ namespace TelvoNex.DataAccess
 		{
 			string strSQL = string.Format("update AnnounceL2 set DisplayDate = {0}, Title = '{1}', Contents = '{2}', Level2ID = {3}, State = {4}, EditDate = {5}, UserID = {6}"
 							, DateConvert(m_DisplayDate)
-							, m_Title.ToString().Replace("'", "''")
-							, m_Contents.ToString().Replace("'", "''")
+							, m_Title.Replace("'", "''")
+							, m_Contents.Replace("'", "''")
 							, m_Level2ID.ToString()
 							, m_State.ToString()
 							, DateConvert(m_EditDate)
@@ -209,8 +209,8 @@ namespace TelvoNex.DataAccess
 		{
 			string strSQL = string.Format("insert into AnnounceL2 (DisplayDate, Title, Contents, Level2ID, State, EditDate, UserID) values ({0}, '{1}', '{2}', {3}, {4}, {5}, {6})"
 							, DateConvert(m_DisplayDate)
-							, m_Title.ToString().Replace("'", "''")
-							, m_Contents.ToString().Replace("'", "''")
+							, m_Title.Replace("'", "''")
+							, m_Contents.Replace("'", "''")
 							, m_Level2ID.ToString()
 							, m_State.ToString()
 							, DateConvert(m_EditDate)

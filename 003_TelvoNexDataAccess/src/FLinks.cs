@@ -226,11 +226,11 @@ namespace TelvoNex.DataAccess
 		public override bool Update()
 		{
 			string strSQL = string.Format("update FLinks set SiteName = '{0}', SiteUrl = '{1}', MasterName = '{2}', MasterEmail = '{3}', MasterContact = '{4}', LinkType = {5}, State = {6}, ApplyDate = {7}, ConfirmDate = {8}"
-							, m_SiteName.ToString().Replace("'", "''")
-							, m_SiteUrl.ToString().Replace("'", "''")
-							, m_MasterName.ToString().Replace("'", "''")
-							, m_MasterEmail.ToString().Replace("'", "''")
-							, m_MasterContact.ToString().Replace("'", "''")
+							, m_SiteName.Replace("'", "''")
+							, m_SiteUrl.Replace("'", "''")
+							, m_MasterName.Replace("'", "''")
+							, m_MasterEmail.Replace("'", "''")
+							, m_MasterContact.Replace("'", "''")
 							, m_LinkType.ToString()
 							, m_State.ToString()
 							, DateConvert(m_ApplyDate)
@@ -246,11 +246,11 @@ namespace TelvoNex.DataAccess
 		public override bool Insert()
 		{
 			string strSQL = string.Format("insert into FLinks (SiteName, SiteUrl, MasterName, MasterEmail, MasterContact, LinkType, State, ApplyDate, ConfirmDate) values ('{0}', '{1}', '{2}', '{3}', '{4}', {5}, {6}, {7}, {8})"
-							, m_SiteName.ToString().Replace("'", "''")
-							, m_SiteUrl.ToString().Replace("'", "''")
-							, m_MasterName.ToString().Replace("'", "''")
-							, m_MasterEmail.ToString().Replace("'", "''")
-							, m_MasterContact.ToString().Replace("'", "''")
+							, m_SiteName.Replace("'", "''")
+							, m_SiteUrl.Replace("'", "''")
+							, m_MasterName.Replace("'", "''")
+							, m_MasterEmail.Replace("'", "''")
+							, m_MasterContact.Replace("'", "''")
 							, m_LinkType.ToString()
 							, m_State.ToString()
 							, DateConvert(m_ApplyDate)

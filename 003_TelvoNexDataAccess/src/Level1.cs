@@ -136,7 +136,7 @@ namespace TelvoNex.DataAccess
 		public override bool Update()
 		{
 			string strSQL = string.Format("update Level1 set Level1Name = '{0}', ShowNo = {1}, State = {2}, EditDate = {3}"
-							, m_Level1Name.ToString().Replace("'", "''")
+							, m_Level1Name.Replace("'", "''")
 							, m_ShowNo.ToString()
 							, m_State.ToString()
 							, DateConvert(m_EditDate)
@@ -151,7 +151,7 @@ namespace TelvoNex.DataAccess
 		public override bool Insert()
 		{
 			string strSQL = string.Format("insert into Level1 (Level1Name, ShowNo, State, EditDate) values ('{0}', {1}, {2}, {3})"
-							, m_Level1Name.ToString().Replace("'", "''")
+							, m_Level1Name.Replace("'", "''")
 							, m_ShowNo.ToString()
 							, m_State.ToString()
 							, DateConvert(m_EditDate)

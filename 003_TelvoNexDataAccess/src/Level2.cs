@@ -154,7 +154,7 @@ namespace TelvoNex.DataAccess
 		public override bool Update()
 		{
 			string strSQL = string.Format("update Level2 set Level2Name = '{0}', Level1ID = {1}, ShowNo = {2}, State = {3}, EditDate = {4}"
-							, m_Level2Name.ToString().Replace("'", "''")
+							, m_Level2Name.Replace("'", "''")
 							, m_Level1ID.ToString()
 							, m_ShowNo.ToString()
 							, m_State.ToString()
@@ -170,7 +170,7 @@ namespace TelvoNex.DataAccess
 		public override bool Insert()
 		{
 			string strSQL = string.Format("insert into Level2 (Level2Name, Level1ID, ShowNo, State, EditDate) values ('{0}', {1}, {2}, {3}, {4})"
-							, m_Level2Name.ToString().Replace("'", "''")
+							, m_Level2Name.Replace("'", "''")
 							, m_Level1ID.ToString()
 							, m_ShowNo.ToString()
 							, m_State.ToString()
